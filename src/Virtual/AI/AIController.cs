@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Virtual.AI
+{
+    public class AIController : MonoBehaviour
+    {
+        public GameObject[] m_InHandItems;
+    }
+}
