@@ -344,6 +344,7 @@ namespace Tests
             story.ItemStatechangeAction(bell);
             Assert.True(bell.activeSelf);
             Assert.Same(SoundManager.instance.clips[0], SoundManager.instance.GetComponent<AudioSource>().lastPlayed);
+            Assert.True(SoundManager.instance.GetComponent<AudioSource>().isPlaying);
             Engine.Run(1.6f);
             Assert.True(talkPanel.activeSelf);
             Assert.Equal(story.dialogs[0].lines[0], talk);

@@ -73,6 +73,32 @@ namespace Tests
         }
 
         [Fact]
+        public void LevelSevenCallsThePoliceAndWatchesTheThiefRun()
+        {
+            Play(7);
+            Engine.Run(5.1f);
+            Assert.True(joystick.enable);
+            Assert.True(camera.activeSelf);
+            story.PerformAnimationAction();
+            story.PerformAnimationAction();
+            Assert.Equal("Phone is still not here I think it is in launch down stairs!", talk);
+            story.PerformAnimationAction();
+            Animator phone = player.GetComponent<Animator>();
+            Assert.True(phone.GetBool("phone"));
+            Assert.True(phone.GetCurrentAnimatorStateInfo(0).IsName("Dial"));
+            Engine.Run(8.1f);
+            Assert.False(phone.GetBool("phone"));
+            Engine.Run(2f);
+            Assert.False(camera.activeSelf);
+            Assert.True(story.m_Thief.GetComponent<Animator>().GetBool("run"));
+            Assert.Equal(Child(7, 10).transform.position, story.m_Thief.GetComponent<NavMeshAgent>().destination);
+            Engine.Run(5f);
+            Assert.True(camera.activeSelf);
+            Engine.Run(2.1f);
+            Assert.True(manager.islevelEnded);
+        }
+
+        [Fact]
         public void LevelLookupsOutsideOneToTenGiveNullAndBadChildrenThrow()
         {
             Play(1);

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, timeScale = 1f, time, unscaledTime;
+        public static float deltaTime, timeScale = 1f, time, unscaledTime;
     }
 
     /// <summary>
@@ -19,7 +19,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float frame = 1f / 64f;
-        public static int frameCount;
+        internal static int frameCount;
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly Dictionary<(Type, string), MethodInfo> s_Messages = new Dictionary<(Type, string), MethodInfo>();
@@ -28,7 +28,7 @@ namespace UnityEngine
         {
             foreach (GameObject gameObject in s_Objects.ToArray())
                 Forget(gameObject);
-            Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
+            Time.time = Time.unscaledTime = Time.deltaTime = 0f;
             Time.timeScale = 1f;
             frameCount = 0;
         }
@@ -42,7 +42,6 @@ namespace UnityEngine
         public static void Step(float seconds)
         {
             frameCount++;
-            Time.unscaledDeltaTime = seconds;
             Time.unscaledTime += seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
