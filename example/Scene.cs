@@ -127,12 +127,18 @@ namespace Example
             CutSceneManager cutScenes = managerObject.AddComponent<CutSceneManager>();
             cutScenes.directors = new[] { Make("Director 1").AddComponent<PlayableDirector>(), Make("Director 2").AddComponent<PlayableDirector>() };
             cutScenes.timelines = new[] { new PlayableAsset { name = "Arrival", duration = 4d }, new PlayableAsset { name = "Kitchen", duration = 3d } };
+            Animator mother = story.m_Mother.GetComponent<Animator>(), sitter = player.GetComponent<Animator>();
             story.dialogs = new[]
             {
-                Dialog("The baby will not stop crying.", "Let me see to her."),
-                Dialog("You must be the new sitter.", "Yes, nice to meet you.", "Come in, please."),
-                Dialog("The twins sleep upstairs.", "I will look after them.")
+                Dialog(mother, sitter, "The baby will not stop crying.", "Let me see to her."),
+                Dialog(sitter, mother, "You must be the new sitter.", "Yes, nice to meet you.", "Come in, please."),
+                Dialog(mother, sitter, "The twins sleep upstairs.", "I will look after them.")
             };
+            foreach (DialogSystem said in story.dialogs)
+            {
+                said.talkPanel = talkPanel;
+                said.talkButton = story.m_TalkButton;
+            }
 
             story.m_BabyParticles = new[] { Hidden("Baby Smell"), Hidden("Baby Flies") };
             story.m_TwinParticles = new[] { Hidden("Twin Smell"), Hidden("Twin Flies") };
@@ -255,9 +261,9 @@ namespace Example
             return placed.transform;
         }
 
-        static DialogSystem Dialog(params string[] lines)
+        static DialogSystem Dialog(Animator first, Animator second, params string[] lines)
         {
-            return new DialogSystem { lines = lines };
+            return new DialogSystem { lines = lines, first = first, second = second };
         }
     }
 }

@@ -335,7 +335,7 @@ namespace Tests
         }
 
         [Fact]
-        public void LevelOneSoundLeadsIntoADialogThatClosesIntoTheNextStep()
+        public void SoundAndTalkButtonOpenDialogsThatCloseIntoTheNextStep()
         {
             Play(1);
             story.PerformAnimationAction();
@@ -356,6 +356,24 @@ namespace Tests
             Assert.False(story.m_TalkButton.activeSelf);
             Assert.False(Child(1, 2).activeSelf);
             Assert.Same(Child(1, 11).transform, player.GetComponentInChildren<Pointer>(false).point);
+
+            Play(4);
+            story.PlayerTwoTrigger();
+            Assert.True(story.m_TalkButton.activeSelf);
+            story.TalkWrapper();
+            Assert.True(talkPanel.activeSelf);
+            Assert.Equal(story.dialogs[0].lines[0], talk);
+            story.TalkWrapper2();
+            Assert.Equal(story.dialogs[0].lines[1], talk);
+            joystick.enable = false;
+            story.TalkWrapper();
+            Assert.False(talkPanel.activeSelf);
+            Assert.True(joystick.enable);
+            Assert.False(story.m_TalkButton.activeSelf);
+            Engine.Run(1.5f);
+            Assert.True(story.blackScreen.gameObject.activeSelf);
+            Assert.True(story.blackScreen.alpha < 1f);
+            Assert.Equal(camera.GetComponent<VehicleCamera>().cameraSwitchView[0].position, camera.transform.position);
         }
 
         [Fact]

@@ -15,7 +15,11 @@ namespace Serialized.Dialog
         public GameObject talkPanel;
         public GameObject talkButton;
         public Animator first, second;
-        int m_Line;
+        /// <summary>
+        /// -1 until a line is shown, so a dialog the talk button opens without InitateDialog
+        /// starts at its first line.
+        /// </summary>
+        int m_Line = -1;
 
         public void InitateDialog(GameObject panel, GameObject button, Animator firstPerson, Animator secondPerson)
         {
@@ -37,6 +41,7 @@ namespace Serialized.Dialog
             m_Line++;
             if (m_Line < lines.Length)
             {
+                talkPanel.SetActive(true);
                 ShowLine();
                 (speaker == 0 ? first : second).SetTrigger("talk");
             }
