@@ -28,7 +28,6 @@ namespace Serialized.Dialog
             first = firstPerson;
             second = secondPerson;
             m_Line = 0;
-            talkPanel.SetActive(true);
             ShowLine();
         }
 
@@ -41,7 +40,6 @@ namespace Serialized.Dialog
             m_Line++;
             if (m_Line < lines.Length)
             {
-                talkPanel.SetActive(true);
                 ShowLine();
                 (speaker == 0 ? first : second).SetTrigger("talk");
             }
@@ -54,6 +52,7 @@ namespace Serialized.Dialog
 
         void ShowLine()
         {
+            talkPanel.SetActive(true);
             talkPanel.transform.GetChild(0).gameObject.SetActive(true);
             talkPanel.transform.GetChild(0).GetComponent<Text>().text = lines[m_Line];
         }
