@@ -84,6 +84,7 @@ namespace Tests
         {
             Play(1);
             player.GetComponent<Animator>().SetBool("walk", true);
+            manager.time = 3f;
             LevelUtility.TriggerSuccess();
             Engine.Run(1.9f);
             Assert.False(manager.islevelEnded);
@@ -103,6 +104,7 @@ namespace Tests
             Assert.False(LevelState.levelCleared());
             Engine.Run(3f);
             Assert.True(LevelState.levelCleared());
+            Assert.False(GameManagerMaster.instance.isfailed);
         }
 
         [Fact]

@@ -496,7 +496,7 @@ namespace Managers
         private void showPlayerUI()
         {
             m_SecondaryHud.SetActive(true);
-            m_Joystick.GetComponent<EasyJoystick>().enable = false;
+            m_Joystick.GetComponent<EasyJoystick>().enable = true;
         }
         /// <summary>
         /// Sets the failure flag on GameManagerMaster and stops joystick input; Update hides the
@@ -606,11 +606,12 @@ namespace Managers
         /// <summary>
         /// Starts two seconds after Success, ends the level, then waits three more seconds before
         /// marking it cleared, five seconds in all. Each Success call starts its own copy, so two
-        /// calls play the effect and sound twice. readytoGo is left as it is here, so the countdown
-        /// in Update keeps running through both waits.
+        /// calls play the effect and sound twice. readytoGo is cleared at once, so the countdown
+        /// in Update stops and cannot fail a level that was won during the waits.
         /// </summary>
         public IEnumerator successWait()
         {
+            readytoGo = false;
             // WaitForSeconds counts scaled time, so if Time.timeScale is 0 this wait does not
             // finish.
             yield return new WaitForSeconds(2f);

@@ -124,6 +124,8 @@ namespace Utility
             }
         }
 
+        static Coroutine talkRoutine;
+
         /// <summary>
         /// The text goes in at once, but the panel itself shows only after startdelay seconds and
         /// hides after a further maxduration seconds. Example: 2 and 5 means visible from 2 s to 7
@@ -142,9 +144,11 @@ namespace Utility
                 {
                     talk.transform.GetChild(0).gameObject.SetActive(true);
                 }
-                // Each call starts its own coroutine; an earlier one still running can hide the
-                // panel before this one's duration ends.
-                GameManagerMaster.instance.StartCoroutine(Instructions(talk, startdelay, maxduration));
+                // Each call stops the earlier talk's coroutine, so it cannot show or hide the
+                // panel during this one's delay and duration.
+                if (talkRoutine != null)
+                    GameManagerMaster.instance.StopCoroutine(talkRoutine);
+                talkRoutine = GameManagerMaster.instance.StartCoroutine(Instructions(talk, startdelay, maxduration));
             }
             catch (Exception e)
             {

@@ -139,6 +139,12 @@ namespace UnityEngine
             return coroutine;
         }
 
+        public void StopCoroutine(Coroutine coroutine)
+        {
+            if (m_Coroutines.Remove(coroutine))
+                coroutine.m_Stack.Clear();
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in m_Coroutines)
