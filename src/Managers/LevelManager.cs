@@ -442,8 +442,7 @@ namespace Managers
             m_Player.transform.position = m_l10PlayerPosition.transform.position;
             m_Player.transform.SetPositionAndRotation(m_l10PlayerPosition.transform.GetChild(0).transform.position, m_l10PlayerPosition.transform.GetChild(0).transform.rotation);
             lbehaviours.m_Mother.transform.SetPositionAndRotation(m_l10PlayerPosition.transform.GetChild(1).transform.position, m_l10PlayerPosition.transform.GetChild(1).transform.rotation);
-            // Because PLAYER is 10, this targets child 1 of level ten's objects.
-            lbehaviours.m_Mother.GetComponent<Virtual.AI.HumanAIMovement>().setDestination(LevelUtility.levelSpecificChild(PLAYER, 1).transform);
+            lbehaviours.m_Mother.GetComponent<Virtual.AI.HumanAIMovement>().setDestination(LevelUtility.levelSpecificChild(10, 1).transform);
             lbehaviours.m_Son.transform.SetPositionAndRotation(m_l10PlayerPosition.transform.GetChild(2).transform.position, m_l10PlayerPosition.transform.GetChild(2).transform.rotation);
             action.SitDown(lbehaviours.m_Son, 2);
             lbehaviours.m_Baby.transform.SetPositionAndRotation(m_l10PlayerPosition.transform.GetChild(3).transform.position, m_l10PlayerPosition.transform.GetChild(3).transform.rotation);
