@@ -539,10 +539,10 @@ namespace Serialized
                     m_Twin.transform.GetChild(6).GetComponent<MapMarker>().isActive = true;
                     // The baby is placed 1 unit along x and 2 along z from level-3 child 3, clear
                     // of the spot where the twin is changed.
-                    Vector3 twinPosition = LevelUtility.levelSpecificChild(3, 3).transform.position;
-                    twinPosition.z += 2f;
-                    twinPosition.x += 1f;
-                    m_Baby.transform.position = twinPosition;
+                    Vector3 babyPosition = LevelUtility.levelSpecificChild(3, 3).transform.position;
+                    babyPosition.z += 2f;
+                    babyPosition.x += 1f;
+                    m_Baby.transform.position = babyPosition;
                     m_Baby.GetComponent<HumanAIMovement>().PetrollingSetUp();
                     m_Baby.GetComponent<HumanAIMovement>().isPetrolling = false;
                     m_Baby.GetComponent<HumanAIMovement>().PetrollingSetUp();
