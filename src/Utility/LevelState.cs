@@ -7,7 +7,7 @@ namespace Utility
         /// <summary>
         /// Clear flag for the current level; starts false and only the methods below change it.
         /// </summary>
-        static bool level;
+        static bool cleared;
         public static bool needarrow = true;
         /// <summary>
         /// Counts failures until resetfailCounter is called; nothing here bounds or resets it
@@ -19,17 +19,17 @@ namespace Utility
 
         public static void MakelevelCleared()
         {
-            level = true;
+            cleared = true;
         }
 
         public static void levelUncleared()
         {
-            level = false;
+            cleared = false;
         }
 
         public static bool levelCleared()
         {
-            return level;
+            return cleared;
         }
 
         public static bool isArrowNeeded()
