@@ -791,11 +791,11 @@ namespace Serialized
                 // item 0 serve as the left and right grips.
                 if (Item.name.Equals("bottle"))
                 {
-                    GameObject obj = m_Baby.GetComponent<AIController>().m_InHandItems[0];
-                    obj.SetActive(true);
+                    GameObject bottle = m_Baby.GetComponent<AIController>().m_InHandItems[0];
+                    bottle.SetActive(true);
                     m_Baby.GetComponent<UseIK>().enabled = true;
-                    m_Baby.GetComponent<UseIK>().m_LeftHPosition = obj.transform.GetChild(0).transform;
-                    m_Baby.GetComponent<UseIK>().m_RightHPosition = obj.transform.GetChild(1).transform;
+                    m_Baby.GetComponent<UseIK>().m_LeftHPosition = bottle.transform.GetChild(0).transform;
+                    m_Baby.GetComponent<UseIK>().m_RightHPosition = bottle.transform.GetChild(1).transform;
                     m_Baby.GetComponent<UseIK>().StartIK();
                     AddDelay(2f);
                 }
